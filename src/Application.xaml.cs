@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Windows;
@@ -121,7 +120,7 @@ namespace CallaTro
                             Application.GetResourceStream(new Uri("/Assets/Icon/connected-icon.ico", UriKind.Relative))
                             .Stream);
                     }
-                    else if (msg.connectionState == ConnectionState.NOTCONNECTED)
+                    else if (msg.connectionState == ConnectionState.DISCONNECTED)
                     {
                         if (msg.server != null)
                         {
@@ -216,6 +215,11 @@ namespace CallaTro
             catch (Exception)
             {
             }
+        }
+
+        private void Exit_Click(object sender, RoutedEventArgs e)
+        {
+            Shutdown();
         }
 
         protected override void OnExit(ExitEventArgs e)

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using CallaTro.Utils;
+using CallaTro.ViewModels;
 
 namespace CallaTro
 {
@@ -12,12 +13,14 @@ namespace CallaTro
         public MainPopup()
         {
             InitializeComponent();
+            DataContext = new MainPopupViewModel();
+            mainScreen.Content = new MainViewModel();
         }
 
         private void Settings_Click(object sender, RoutedEventArgs e)
         {
-            // This handler only signs the user out; nothing here opens a settings view.
-            Session.logout();
+            // Opens the settings screen; signing out is the logout screen's.
+            ((MainPopupViewModel)DataContext).showSettingsCommand.Execute(null);
         }
     }
 }

@@ -49,4 +49,52 @@ namespace CallaTro.TigerServiceReference {
         [System.Runtime.Serialization.EnumMemberAttribute()]
         CONNECTED = 2,
     }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public partial class TigerServiceClient : System.ServiceModel.ClientBase<CallaTro.TigerServiceReference.ITigerService>, CallaTro.TigerServiceReference.ITigerService {
+        
+        public TigerServiceClient() {
+        }
+        
+        public void connect(string openvpnPath, string configPath) {
+            base.Channel.connect(openvpnPath, configPath);
+        }
+        
+        public System.Threading.Tasks.Task connectAsync(string openvpnPath, string configPath) {
+            return base.Channel.connectAsync(openvpnPath, configPath);
+        }
+        
+        public void disconnect() {
+            base.Channel.disconnect();
+        }
+        
+        public System.Threading.Tasks.Task disconnectAsync() {
+            return base.Channel.disconnectAsync();
+        }
+        
+        public CallaTro.TigerServiceReference.ConnectionState getVPNConnectionState() {
+            return base.Channel.getVPNConnectionState();
+        }
+        
+        public System.Threading.Tasks.Task<CallaTro.TigerServiceReference.ConnectionState> getVPNConnectionStateAsync() {
+            return base.Channel.getVPNConnectionStateAsync();
+        }
+        
+        public string getLog() {
+            return base.Channel.getLog();
+        }
+        
+        public System.Threading.Tasks.Task<string> getLogAsync() {
+            return base.Channel.getLogAsync();
+        }
+        
+        public void resetLog() {
+            base.Channel.resetLog();
+        }
+        
+        public System.Threading.Tasks.Task resetLogAsync() {
+            return base.Channel.resetLogAsync();
+        }
+    }
 }

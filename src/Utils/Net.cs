@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Exceptionless;
 using MyToolkit.Messaging;
 using Newtonsoft.Json;
-using CallaTro.Models.Data;
 using CallaTro.Models.Responses;
 using CallaTro.Utils.Messages;
 
@@ -499,19 +498,18 @@ namespace CallaTro.Utils
         /// </summary>
         public async Task submitReport(String feedback, String log, OnSuccess onSuccess, OnError onError, int retryCount = 0)
         {
-            // This list is built outside the try, so log must not be null. A null log throws from
-            // GetBytes and faults the returned task instead of calling onError.
-            var parameters = new List<KeyValuePair<string, string>>
-            {
-                new KeyValuePair<string, string>("os", Environment.OSVersion.ToString()),
-                new KeyValuePair<string, string>("appVersion", "3.5.3"),
-                new KeyValuePair<string, string>("log", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(log))),
-                new KeyValuePair<string, string>("customerMessage", feedback)
-            };
             var client = getHttpClient();
 
             try
             {
+                // Built inside the try: a null log throws from GetBytes and ends in onError.
+                var parameters = new List<KeyValuePair<string, string>>
+                {
+                    new KeyValuePair<string, string>("os", Environment.OSVersion.ToString()),
+                    new KeyValuePair<string, string>("appVersion", "3.5.3"),
+                    new KeyValuePair<string, string>("log", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(log))),
+                    new KeyValuePair<string, string>("customerMessage", feedback)
+                };
                 var postContent = new FormUrlEncodedContent(parameters);
                 var response = await client.PostAsync("https://www.callatro.example/api/v3/app/debuglog.json?api_key=" + Session.getToken(), postContent);
 

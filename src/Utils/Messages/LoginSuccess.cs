@@ -1,0 +1,14 @@
+using CallaTro.Models.Responses;
+
+namespace CallaTro.Utils.Messages
+{
+    class LoginSuccess
+    {
+        public Auth auth { get; private set; }
+
+        public LoginSuccess(Auth auth)
+        {
+            this.auth = auth;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace CallaTro.Utils.Messages
+{
+    class LogoutMessage
+    {
+    }
+}

@@ -1,24 +1,27 @@
+using System.Configuration;
+
 namespace CallaTro.Utils
 {
     /// <summary>
-    /// Service endpoints, all under BASE_URL. API_RESEND_EMAIL sits outside the v3 path.
+    /// Service endpoints, all under BASE_URL, which App.config's appSettings sets. API_RESEND_EMAIL
+    /// sits outside the v3 path.
     /// </summary>
     internal class Constants
     {
-        public const string BASE_URL = "https://www.callatro.example/";
-        public const string API_URL = "https://www.callatro.example/api/v3/";
-        public const string API_LOGIN = "https://www.callatro.example/api/v3/auth/login.json";
-        public const string API_REGISTER = "https://www.callatro.example/api/v3/auth/register.json";
-        public const string API_PASSWORD_RESET = "https://www.callatro.example/api/v3/auth/passwordrecovery.json";
-        public const string API_ACCOUNT_INFO = "https://www.callatro.example/api/v3/auth/account_info.json";
-        public const string API_RESEND_EMAIL = "https://www.callatro.example/api/auth/email/resend-confirmation-mail";
-        public const string API_SERVERS = "https://www.callatro.example/api/v3/app/servers.json";
-        public const string API_SET_FAVORITE = "https://www.callatro.example/api/v3/app/set_favorites.json";
-        public const string API_CERTIFICATE = "https://www.callatro.example/api/v3/app/config/openvpn/ca.crt.json";
-        public const string API_CONFIGURATION = "https://www.callatro.example/api/v3/app/config/openvpn.json";
-        public const string URL_TOKEN_LOGIN = "https://www.callatro.example/token-login/";
-        public const string API_SUBMIT_REPORT = "https://www.callatro.example/api/v3/app/debuglog.json";
-        public const string API_GDPR = "https://www.callatro.example/api/v3/app/acceptGdpr.json";
+        public static readonly string BASE_URL = ConfigurationManager.AppSettings["BASE_URL"];
+        public static readonly string API_URL = BASE_URL + "api/v3/";
+        public static readonly string API_LOGIN = API_URL + "auth/login.json";
+        public static readonly string API_REGISTER = API_URL + "auth/register.json";
+        public static readonly string API_PASSWORD_RESET = API_URL + "auth/passwordrecovery.json";
+        public static readonly string API_ACCOUNT_INFO = API_URL + "auth/account_info.json";
+        public static readonly string API_RESEND_EMAIL = BASE_URL + "api/auth/email/resend-confirmation-mail";
+        public static readonly string API_SERVERS = API_URL + "app/servers.json";
+        public static readonly string API_SET_FAVORITE = API_URL + "app/set_favorites.json";
+        public static readonly string API_CERTIFICATE = API_URL + "app/config/openvpn/ca.crt.json";
+        public static readonly string API_CONFIGURATION = API_URL + "app/config/openvpn.json";
+        public static readonly string URL_TOKEN_LOGIN = BASE_URL + "token-login/";
+        public static readonly string API_SUBMIT_REPORT = API_URL + "app/debuglog.json";
+        public static readonly string API_GDPR = API_URL + "app/acceptGdpr.json";
         /// <summary>
         /// Reported to analytics as the app version.
         /// </summary>

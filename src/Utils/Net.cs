@@ -63,7 +63,7 @@ namespace CallaTro.Utils
         {
             var client = new HttpClient(new HttpClientHandler());
 
-            if ("https://www.callatro.example/".Contains("developer"))
+            if (Constants.BASE_URL.Contains("developer"))
             {
                 var byteArray = System.Text.Encoding.UTF8.GetBytes("BASIC_AUTH_USER:BASIC_AUTH_PASSWORD");
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(byteArray));
@@ -101,7 +101,7 @@ namespace CallaTro.Utils
             try
             {
                 var postContent = new FormUrlEncodedContent(parameters);
-                var response = await client.PostAsync("https://www.callatro.example/api/v3/auth/login.json", postContent);
+                var response = await client.PostAsync(Constants.API_LOGIN, postContent);
 
                 // A non-2xx status throws here, and the catch reports ERROR_UNKNOWN rather than a
                 // server message.
@@ -148,7 +148,7 @@ namespace CallaTro.Utils
             try
             {
                 var postContent = new FormUrlEncodedContent(parameters);
-                var response = await client.PostAsync("https://www.callatro.example/api/v3/auth/register.json", postContent);
+                var response = await client.PostAsync(Constants.API_REGISTER, postContent);
 
                 response.EnsureSuccessStatusCode();
 
@@ -181,7 +181,7 @@ namespace CallaTro.Utils
             try
             {
                 var postContent = new FormUrlEncodedContent(parameters);
-                var response = await client.PostAsync("https://www.callatro.example/api/v3/auth/passwordrecovery.json", postContent);
+                var response = await client.PostAsync(Constants.API_PASSWORD_RESET, postContent);
                 // There is no EnsureSuccessStatusCode here, so a non-2xx reply is still parsed and
                 // its message shown.
                 var responseString = await response.Content.ReadAsStringAsync();
@@ -213,7 +213,7 @@ namespace CallaTro.Utils
 
             try
             {
-                var response = await client.GetAsync("https://www.callatro.example/api/v3/app/servers.json?api_key=" + Session.getToken());
+                var response = await client.GetAsync(Constants.API_SERVERS + "?api_key=" + Session.getToken());
 
                 // A 403 triggers one token refresh and one retry. The retry is passed retryCount
                 // 1, so a second 403 falls through to EnsureSuccessStatusCode and reports
@@ -277,7 +277,7 @@ namespace CallaTro.Utils
 
             try
             {
-                var response = await client.GetAsync("https://www.callatro.example/api/v3/app/config/openvpn/ca.crt.json?api_key=" + Session.getToken());
+                var response = await client.GetAsync(Constants.API_CERTIFICATE + "?api_key=" + Session.getToken());
 
                 if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
                 {
@@ -334,7 +334,7 @@ namespace CallaTro.Utils
 
             // Example: server "xx" with a token and protocol P gives
             // .../openvpn.json/xx?api_key=<token>&protocol=P&openvpn_version=2.4.1&os=windows&app_version=3.5.3.
-            string configUri = "https://www.callatro.example/api/v3/app/config/openvpn.json/" + serverShortName
+            string configUri = Constants.API_CONFIGURATION + "/" + serverShortName
                 + "?api_key=" + Session.getToken()
                 + "&protocol=" + Session.getPrefProtocol()
                 + "&openvpn_version=2.4.1"
@@ -411,7 +411,7 @@ namespace CallaTro.Utils
             try
             {
                 var postContent = new FormUrlEncodedContent(parameters);
-                var response = await client.PostAsync("https://www.callatro.example/api/v3/app/set_favorites.json?api_key=" + Session.getToken(), postContent);
+                var response = await client.PostAsync(Constants.API_SET_FAVORITE + "?api_key=" + Session.getToken(), postContent);
 
                 response.EnsureSuccessStatusCode();
 
@@ -445,7 +445,7 @@ namespace CallaTro.Utils
 
             try
             {
-                var response = await client.GetAsync("https://www.callatro.example/api/v3/auth/account_info.json?api_key=" + Session.getToken());
+                var response = await client.GetAsync(Constants.API_ACCOUNT_INFO + "?api_key=" + Session.getToken());
 
                 if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
                 {
@@ -511,7 +511,7 @@ namespace CallaTro.Utils
                     new KeyValuePair<string, string>("customerMessage", feedback)
                 };
                 var postContent = new FormUrlEncodedContent(parameters);
-                var response = await client.PostAsync("https://www.callatro.example/api/v3/app/debuglog.json?api_key=" + Session.getToken(), postContent);
+                var response = await client.PostAsync(Constants.API_SUBMIT_REPORT + "?api_key=" + Session.getToken(), postContent);
 
                 if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
                 {
@@ -576,7 +576,7 @@ namespace CallaTro.Utils
                 var postContent = new FormUrlEncodedContent(parameters);
                 // This endpoint is outside the v3 path and answers with success/message rather
                 // than status/errors. That is why it is read dynamically below.
-                var response = await client.PostAsync("https://www.callatro.example/api/auth/email/resend-confirmation-mail", postContent);
+                var response = await client.PostAsync(Constants.API_RESEND_EMAIL, postContent);
 
                 response.EnsureSuccessStatusCode();
 
@@ -617,7 +617,7 @@ namespace CallaTro.Utils
             try
             {
                 var postContent = new FormUrlEncodedContent(parameters);
-                var response = await client.PostAsync("https://www.callatro.example/api/v3/app/acceptGdpr.json?api_key=" + Session.getToken(), postContent);
+                var response = await client.PostAsync(Constants.API_GDPR + "?api_key=" + Session.getToken(), postContent);
 
                 if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
                 {

@@ -188,8 +188,9 @@ namespace CallaTro.Utils
         }
 
         /// <summary>
-        /// Stops asking and tells the service to disconnect; where a connection was up or being
-        /// made, tells the app that it ended.
+        /// Stops asking. Where a connection was up or being made, tells the service to disconnect
+        /// and the app that it ended; otherwise leaves the service alone, since another instance
+        /// may own its tunnel.
         /// </summary>
         private void end()
         {
@@ -198,6 +199,10 @@ namespace CallaTro.Utils
             attempt++;
             timer.Stop();
             isConnecting = false;
+            if (server == null)
+            {
+                return;
+            }
             try
             {
                 TigerServiceClient client = new TigerServiceClient();
@@ -208,10 +213,7 @@ namespace CallaTro.Utils
             {
                 log.write("VPN disconnect exception: " + ex.Message);
             }
-            if (server != null)
-            {
-                Messenger.Default.Send(new VPNConnectionState(ConnectionState.DISCONNECTED, server));
-            }
+            Messenger.Default.Send(new VPNConnectionState(ConnectionState.DISCONNECTED, server));
         }
     }
 }

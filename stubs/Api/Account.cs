@@ -19,7 +19,6 @@ namespace Api
         public string token { get; set; }
         public string vpnUsername { get; set; }
         public string vpnPassword { get; set; }
-        public bool isTrial { get; set; }
         public DateTime expiresAt { get; set; }
         public int trafficMbAllowed { get; set; }
         public int trafficMbLeft { get; set; }
@@ -32,11 +31,11 @@ namespace Api
         public List<string> favorites { get; set; } = new List<string>();
 
         /// <summary>
-        /// Past expires_at, or a trial with no traffic left.
+        /// Past expires_at, or with no traffic left; every account here is a trial.
         /// </summary>
         public bool isExpired()
         {
-            return DateTime.Now > expiresAt || (isTrial && trafficMbLeft <= 0);
+            return DateTime.Now > expiresAt || trafficMbLeft <= 0;
         }
     }
 }

@@ -15,7 +15,6 @@ namespace Api
     public class ApiService
     {
         private const string CONFIGURATION_ROUTE = "GET /api/v3/app/config/openvpn.json/";
-        private const string CONFIRMATION_ROUTE = "GET /confirm";
 
         /// <summary>
         /// host_name, short_name, ip_address, verbose_name, country and server_id of each server.
@@ -80,7 +79,7 @@ namespace Api
                     return resendConfirmationMail(form["email"]);
                 case "POST /api/v3/auth/passwordrecovery.json":
                     return recoverPassword(form["email"]);
-                case CONFIRMATION_ROUTE:
+                case "GET /confirm":
                     return confirm(query["code"], ref status);
                 case "GET /api/v3/auth/account_info.json":
                     return refusal(account, false, ref status) ?? accountInfo(account);
@@ -142,7 +141,6 @@ namespace Api
                 confirmationCode = secret(),
                 vpnUsername = "u" + secret().Substring(0, 12),
                 vpnPassword = secret(),
-                isTrial = true,
                 expiresAt = DateTime.Now.AddDays(7),
                 trafficMbAllowed = 500,
                 trafficMbLeft = 500,
@@ -220,11 +218,11 @@ namespace Api
             return success(new
             {
                 max_connections = account.maxConnections,
-                is_trial_account = account.isTrial,
+                is_trial_account = true,
                 traffic_mb_allowed = account.trafficMbAllowed,
                 traffic_mb_left = account.trafficMbLeft,
                 vpn_enabled = !account.isExpired(),
-                plan = account.isTrial ? "trial" : "premium",
+                plan = "trial",
                 expires_at = account.expiresAt.ToString("yyyy-MM-dd HH:mm:ss"),
                 date_now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                 trial_days_allowed = 7,
@@ -297,7 +295,7 @@ namespace Api
         private void printConfirmationMail(Account account)
         {
             printMail(account.email, "Confirm your CallaTro account",
-                "Open this link to confirm your mailbox: " + Program.ADDRESS + CONFIRMATION_ROUTE.Substring("GET /".Length) + "?code=" + account.confirmationCode);
+                "Open this link to confirm your mailbox: " + Program.ADDRESS + "confirm?code=" + account.confirmationCode);
         }
 
         private static void printMail(string to, string subject, string text)

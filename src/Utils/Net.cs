@@ -230,7 +230,7 @@ namespace CallaTro.Utils
                     {
                     }
                     );
-                    getServers(
+                    await getServers(
                         delegate (Object data)
                         {
                             onSuccess(data);
@@ -289,7 +289,7 @@ namespace CallaTro.Utils
                     {
                     }
                     );
-                    getCertificate(
+                    await getCertificate(
                         delegate (Object data)
                         {
                             onSuccess(data);
@@ -355,7 +355,7 @@ namespace CallaTro.Utils
                     {
                     }
                     );
-                    getConfiguration(
+                    await getConfiguration(
                         serverShortName,
                         delegate (Object data)
                         {
@@ -457,7 +457,7 @@ namespace CallaTro.Utils
                     {
                     }
                     );
-                    getAccountInfo(
+                    await getAccountInfo(
                         delegate (Object data)
                         {
                             onSuccess(data);
@@ -523,7 +523,7 @@ namespace CallaTro.Utils
                     {
                     }
                     );
-                    submitReport(
+                    await submitReport(
                         feedback,
                         log,
                         delegate (Object data)
@@ -629,7 +629,7 @@ namespace CallaTro.Utils
                     {
                     }
                     );
-                    acceptGdpr(
+                    await acceptGdpr(
                         marketingOptIn,
                         delegate (Object data)
                         {

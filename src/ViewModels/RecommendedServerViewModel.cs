@@ -39,6 +39,9 @@ namespace CallaTro.ViewModels
                     ping = msg.ping;
                     this.model = msg.server;
                     OnPropertyChanged("serverName");
+                    OnPropertyChanged("name");
+                    OnPropertyChanged("flag");
+                    OnPropertyChanged("is_favorite");
                 }
             }));
         }

@@ -34,8 +34,7 @@ namespace CallaTro.ViewModels
             }
             set
             {
-                // The model changes before the server call. Both callbacks do nothing, so a failed
-                // call leaves the local flag as set.
+                // The model changes before the server call. A failed call sets the flag back.
                 this.model.is_favorite = value;
                 OnPropertyChanged("is_favorite");
 
@@ -50,7 +49,8 @@ namespace CallaTro.ViewModels
                 // Nothing
             }, (error) =>
             {
-                // Nothing
+                this.model.is_favorite = !this.model.is_favorite;
+                OnPropertyChanged("is_favorite");
             });
         }
 
@@ -148,6 +148,8 @@ namespace CallaTro.ViewModels
 
         private void PingCompletedCallback(object sender, PingCompletedEventArgs e)
         {
+            ((Ping)sender).Dispose();
+
             // Cancellation and errors are only logged. The reply is still passed on and
             // DisplayReply drops it when it is null.
             if (e.Cancelled)

@@ -40,7 +40,9 @@ namespace CallaTro.ViewModels
                     // reset is false because the Log constructor truncates the file otherwise.
                     Log log = new Log("callatro.log", false);
                     string tigerLog = log.read();
-                    return "===== OPENVPN LOG =====\r\n\r\n" + tigerServiceClient.getLog() + "\r\n\r\n===== TIGER LOG =====\r\n\r\n" + tigerLog;
+                    string openVpnLog = tigerServiceClient.getLog();
+                    tigerServiceClient.Close();
+                    return "===== OPENVPN LOG =====\r\n\r\n" + openVpnLog + "\r\n\r\n===== TIGER LOG =====\r\n\r\n" + tigerLog;
                 }
                 catch (Exception ex)
                 {

@@ -231,7 +231,7 @@ namespace CallaTro
             {
                 tb.Dispose();
             }
-            new Log("callatro.log", true);
+            new Log(Constants.TIGER_LOG, true);
             base.OnExit(e);
         }
     }

@@ -23,7 +23,7 @@ namespace CallaTro.Utils
         public static readonly string API_SUBMIT_REPORT = API_URL + "app/debuglog.json";
         public static readonly string API_GDPR = API_URL + "app/acceptGdpr.json";
         /// <summary>
-        /// Reported to analytics as the app version.
+        /// The app version that analytics, the API calls and the settings screen report.
         /// </summary>
         public const string APP_VERSION = "3.5.3";
         /// <summary>

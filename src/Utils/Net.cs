@@ -52,7 +52,7 @@ namespace CallaTro.Utils
 
         private Net()
         {
-            log = new Log("callatro.log", false);
+            log = new Log(Constants.TIGER_LOG, false);
         }
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace CallaTro.Utils
                 // A 403 triggers one token refresh and one retry. The retry is passed retryCount
                 // 1, so a second 403 falls through to EnsureSuccessStatusCode and reports
                 // ERROR_UNKNOWN.
-                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
+                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < Constants.API_MAX_RETRIES)
                 {
                     log.write("Servers: 403 Forbidden. Refreshing API token.");
                     // The refresh result is ignored; the retry runs whether or not the new login
@@ -279,7 +279,7 @@ namespace CallaTro.Utils
             {
                 var response = await client.GetAsync(Constants.API_CERTIFICATE + "?api_key=" + Session.getToken());
 
-                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
+                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < Constants.API_MAX_RETRIES)
                 {
                     log.write("Certificate: 403 Forbidden. Refreshing API token.");
                     await refreshToken(delegate (Object data)
@@ -339,13 +339,13 @@ namespace CallaTro.Utils
                 + "&protocol=" + Session.getPrefProtocol()
                 + "&openvpn_version=2.4.1"
                 + "&os=windows"
-                + "&app_version=3.5.3";
+                + "&app_version=" + Constants.APP_VERSION;
 
             try
             {
                 var response = await client.GetAsync(configUri);
 
-                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
+                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < Constants.API_MAX_RETRIES)
                 {
                     log.write("Configuration: 403 Forbidden. Refreshing API token.");
                     await refreshToken(delegate (Object data)
@@ -447,7 +447,7 @@ namespace CallaTro.Utils
             {
                 var response = await client.GetAsync(Constants.API_ACCOUNT_INFO + "?api_key=" + Session.getToken());
 
-                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
+                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < Constants.API_MAX_RETRIES)
                 {
                     log.write("Account info: 403 Forbidden. Refreshing API token.");
                     await refreshToken(delegate (Object data)
@@ -506,14 +506,14 @@ namespace CallaTro.Utils
                 var parameters = new List<KeyValuePair<string, string>>
                 {
                     new KeyValuePair<string, string>("os", Environment.OSVersion.ToString()),
-                    new KeyValuePair<string, string>("appVersion", "3.5.3"),
+                    new KeyValuePair<string, string>("appVersion", Constants.APP_VERSION),
                     new KeyValuePair<string, string>("log", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(log))),
                     new KeyValuePair<string, string>("customerMessage", feedback)
                 };
                 var postContent = new FormUrlEncodedContent(parameters);
                 var response = await client.PostAsync(Constants.API_SUBMIT_REPORT + "?api_key=" + Session.getToken(), postContent);
 
-                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
+                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < Constants.API_MAX_RETRIES)
                 {
                     this.log.write("Submit report: 403 Forbidden. Refreshing API token.");
                     await refreshToken(delegate (Object data)
@@ -619,7 +619,7 @@ namespace CallaTro.Utils
                 var postContent = new FormUrlEncodedContent(parameters);
                 var response = await client.PostAsync(Constants.API_GDPR + "?api_key=" + Session.getToken(), postContent);
 
-                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < 1)
+                if (response.StatusCode == HttpStatusCode.Forbidden && retryCount < Constants.API_MAX_RETRIES)
                 {
                     log.write("Accept gdpr: 403 Forbidden. Refreshing API token.");
                     await refreshToken(delegate (Object data)

@@ -56,7 +56,7 @@ namespace CallaTro.Utils
 
         private VPNConnection()
         {
-            log = new Log("callatro.log", false);
+            log = new Log(Constants.TIGER_LOG, false);
             timer = new DispatcherTimer();
             timer.Interval = TimeSpan.FromSeconds(1.0);
             timer.Tick += delegate { askState(); };

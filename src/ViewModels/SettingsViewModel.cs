@@ -23,7 +23,7 @@ namespace CallaTro.ViewModels
             get
             {
                 // Fixed text that does not come from the assembly version.
-                return "3.5.3";
+                return Constants.APP_VERSION;
             }
         }
     }

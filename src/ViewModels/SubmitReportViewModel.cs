@@ -38,7 +38,7 @@ namespace CallaTro.ViewModels
                 {
                     TigerServiceClient tigerServiceClient = new TigerServiceClient();
                     // reset is false because the Log constructor truncates the file otherwise.
-                    Log log = new Log("callatro.log", false);
+                    Log log = new Log(Constants.TIGER_LOG, false);
                     string tigerLog = log.read();
                     string openVpnLog = tigerServiceClient.getLog();
                     tigerServiceClient.Close();

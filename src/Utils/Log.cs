@@ -26,9 +26,8 @@ namespace CallaTro.Utils
         {
             try
             {
-                string text = DateTime.Now.ToString();
                 // Appends "[local time]\tcontent\r\n". Write failures drop the entry.
-                System.IO.File.AppendAllText(getFilePath(), "[" + text + "]\t" + content + "\r\n");
+                System.IO.File.AppendAllText(getFilePath(), "[" + DateTime.Now.ToString() + "]\t" + content + "\r\n");
             }
             catch (Exception)
             {

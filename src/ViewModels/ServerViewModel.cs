@@ -163,9 +163,7 @@ namespace CallaTro.ViewModels
                 Console.WriteLine(e.Error.ToString());
             }
 
-            PingReply reply = e.Reply;
-
-            DisplayReply(reply);
+            DisplayReply(e.Reply);
         }
 
         public void DisplayReply(PingReply reply)
